@@ -238,8 +238,8 @@ public class MapEditorManager : MonoBehaviour
             List<string> baseInfoList = ReadingUtils.ReadNextLineAsStringList(lines, ref readIndex);
             int x = int.Parse(baseInfoList[0]);
             int y = int.Parse(baseInfoList[1]);
-            // Each base here is added as team B, with its mirror added as team A.
-            AddEntityAtTile(new Location(x, y), EntityType.Base, Team.TeamB);
+            // Neutral bases stay neutral, and so do their mirrors.
+            AddEntityAtTile(new Location(x, y), EntityType.Base, Team.Neutral);
         }
     }
 
