@@ -190,7 +190,7 @@ public class MapEditorTests
         NewMap("20", "20", 0);
         Assert.Null(Save());
         NewMapWithBases();
-        Save("");
+        Assert.Null(Save(""));
         Find<InputField>("xOffsetInputField").text = "x";
         Assert.Null(Save());
     }
