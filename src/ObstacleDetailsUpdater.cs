@@ -28,8 +28,6 @@ public class ObstacleDetailsUpdater
 
     public void UpdateInfo(ObstacleInfo obstacleInfo)
     {
-        Location location = obstacleInfo.GetLocation();
-
         healthText.text = obstacleInfo.GetHealth() + "/" + obstacleInfo.GetInitialHealth();
     }
 
