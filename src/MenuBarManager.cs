@@ -6,14 +6,14 @@ using UnityEngine.UI;
 /// </summary>
 public class MenuBarManager
 {
-    private Image toggleVisiblesBackgroundColor;
+    private Image toggleVisiblesBackground;
     private Image toggleVisiblesImage;
     private Text gameNumberText;
     private bool areVisualsEnabled;
 
     public MenuBarManager()
     {
-        toggleVisiblesBackgroundColor = GameObject.Find("ToggleVisiblesButton").GetComponent<Image>();
+        toggleVisiblesBackground = GameObject.Find("ToggleVisiblesButton").GetComponent<Image>();
         toggleVisiblesImage = GameObject.Find("ToggleVisiblesImage").GetComponent<Image>();
         gameNumberText = GameObject.Find("GameNumberText").GetComponent<Text>();
         areVisualsEnabled = true;
@@ -32,14 +32,14 @@ public class MenuBarManager
         // Sprites load from a Resources path, so these textures must stay under a Resources
         // folder.
         toggleVisiblesImage.overrideSprite = Resources.Load<Sprite>("Textures/MenuBar/debug_on");
-        toggleVisiblesBackgroundColor.GetComponent<Image>().color = Color.white;
+        toggleVisiblesBackground.color = Color.white;
     }
 
     public void DisableVisuals()
     {
         areVisualsEnabled = false;
         toggleVisiblesImage.overrideSprite = Resources.Load<Sprite>("Textures/MenuBar/debug_off");
-        toggleVisiblesBackgroundColor.GetComponent<Image>().color = Color.black;
+        toggleVisiblesBackground.color = Color.black;
     }
 
     public void ToggleVisuals()
