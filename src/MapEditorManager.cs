@@ -179,7 +179,7 @@ public class MapEditorManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads a map file in the order written by the saver: size, two resource values, symmetry,
+    /// Reads a map file in the order written by the saver: size, offset, symmetry,
     /// mountains, then two base lists.
     /// </summary>
     public void OpenMapFromFile()
@@ -194,14 +194,14 @@ public class MapEditorManager : MonoBehaviour
         string[] lines = System.IO.File.ReadAllText(path).Split(new[] { "\n", "\r\n" }, System.StringSplitOptions.None);
         int readIndex = 0;
 
-        List<string> roundInfoList = ReadingUtils.ReadNextLineAsStringList(lines, ref readIndex);
-        int width = int.Parse(roundInfoList[0]);
-        int height = int.Parse(roundInfoList[1]);
+        List<string> sizeInfoList = ReadingUtils.ReadNextLineAsStringList(lines, ref readIndex);
+        int width = int.Parse(sizeInfoList[0]);
+        int height = int.Parse(sizeInfoList[1]);
 
-        List<string> resourceInfoList = ReadingUtils.ReadNextLineAsStringList(lines, ref readIndex);
-        // Resource values are parsed only to check the format; the editor does not keep them.
-        int.Parse(resourceInfoList[0]);
-        int.Parse(resourceInfoList[1]);
+        List<string> offsetInfoList = ReadingUtils.ReadNextLineAsStringList(lines, ref readIndex);
+        // The offset is parsed only to check the format; the editor does not keep it.
+        int.Parse(offsetInfoList[0]);
+        int.Parse(offsetInfoList[1]);
 
         string symmetryString = ReadingUtils.ReadNextLine(lines, ref readIndex);
 
