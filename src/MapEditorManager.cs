@@ -455,37 +455,37 @@ public class MapEditorManager : MonoBehaviour
         {
             for (int j = union.minLoc.y; j <= union.maxLoc.y; j++)
             {
-                Location mouseLocation = new Location(i, j);
-                Location symmetricLocation = GetSymmetricLocation(mouseLocation, boardUpdater.GetMapSize());
+                Location location = new Location(i, j);
+                Location symmetricLocation = GetSymmetricLocation(location, boardUpdater.GetMapSize());
 
                 // Cells entering the rectangle are painted, or reset to plains and cleared when
                 // dragging with the right button.
-                if (newRectangle.Contains(mouseLocation) && !oldRectangle.Contains(mouseLocation))
+                if (newRectangle.Contains(location) && !oldRectangle.Contains(location))
                 {
                     if (mouseButtonClicked == 0)
                     {
-                        SetTerrainAtTile(mouseLocation, selectedItem.GetTerrain());
+                        SetTerrainAtTile(location, selectedItem.GetTerrain());
                     }
                     else if (mouseButtonClicked == 1)
                     {
-                        SetTerrainAtTile(mouseLocation, TerrainType.Plains);
-                        RemoveEntityAtTile(mouseLocation);
+                        SetTerrainAtTile(location, TerrainType.Plains);
+                        RemoveEntityAtTile(location);
                     }
                 }
                 else if (
-                    oldRectangle.Contains(mouseLocation)
-                    && !newRectangle.Contains(mouseLocation)
+                    oldRectangle.Contains(location)
+                    && !newRectangle.Contains(location)
                     && !newRectangle.Contains(symmetricLocation)
                 ) {
                     // Relies on cachedBoardState, which is set only when a drag begins.
-                    TerrainType originalTerrain = cachedBoardState.terrainMap[mouseLocation.x][mouseLocation.y];
-                    SetTerrainAtTile(mouseLocation, originalTerrain);
+                    TerrainType originalTerrain = cachedBoardState.terrainMap[location.x][location.y];
+                    SetTerrainAtTile(location, originalTerrain);
 
-                    if (cachedBoardState.entityMap.ContainsKey(mouseLocation))
+                    if (cachedBoardState.entityMap.ContainsKey(location))
                     {
-                        Debug.Log("Recovering old unit at " + mouseLocation);
-                        EntityInfo cachedEntityInfo = cachedBoardState.entityMap[mouseLocation];
-                        AddEntityAtTile(mouseLocation, cachedEntityInfo.GetEntityType(), cachedEntityInfo.GetTeam());
+                        Debug.Log("Recovering old unit at " + location);
+                        EntityInfo cachedEntityInfo = cachedBoardState.entityMap[location];
+                        AddEntityAtTile(location, cachedEntityInfo.GetEntityType(), cachedEntityInfo.GetTeam());
                     }
                 }
             }
